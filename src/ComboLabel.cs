@@ -1,0 +1,22 @@
+using UnityEngine;
+
+
+
+/// <summary>
+/// Rewrites the combo text every frame, prefixed by language string 41.
+/// </summary>
+public class ComboLabel : MonoBehaviour {
+
+	private UILabel _label;
+
+	// Use this for initialization
+	void Start () {
+		_label = (transform.GetComponent(typeof(UILabel)) as UILabel);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		_label.text =  LangManager.GetInstance().GetString (41) + ComboManager.GetInstance().GetCombo();
+
+	}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class GameOverBackButton : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+	}
+
+	/// <summary>
+	/// Ignored while the parent panel is inactive, so hidden panels cannot trigger navigation.
+	/// </summary>
+	void OnClick() {
+
+
+		if (!transform.parent.gameObject.active) {
+
+						return;
+				}
+	
+		GameView.GetInstance().BackMainMenu();
+
+
+		MusicManager.GetInstance().PlayBGM(3, 100);
+
+	}
+}

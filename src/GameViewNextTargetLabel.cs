@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// Binds its label but never writes to it.
+/// </summary>
+public class GameViewNextTargetLabel : MonoBehaviour {
+
+	
+	private UILabel _label;
+	
+	// Use this for initialization
+	void Start () {
+		
+		
+		
+		
+		
+		
+		
+		_label = (transform.GetComponent(typeof(UILabel)) as UILabel);
+
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+		
+
+
+
+	}
+}
