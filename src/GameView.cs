@@ -75,6 +75,8 @@ public class GameView : MonoBehaviour {
 
 		
 		_pausePanel = (transform.FindChild("Pause-Panel").GetComponent(typeof(UIPanel)) as UIPanel);
+		_newScorePanel = (transform.FindChild("NewScore-Panel").GetComponent(typeof(UIPanel)) as UIPanel);
+		_timeupPanel = (transform.FindChild("Timeup-Panel").GetComponent(typeof(UIPanel)) as UIPanel);
 
 
 		// Inspector panels start hidden and grow in when shown.
@@ -243,9 +245,6 @@ public class GameView : MonoBehaviour {
 	
 	
 	
-	/// <summary>
-	/// Needs _timeupPanel and _newScorePanel assigned; neither is set in Start here.
-	/// </summary>
 	public void OnTimeupFadeInComplete() {
 
 

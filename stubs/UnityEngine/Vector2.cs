@@ -1,0 +1,16 @@
+// Stand-in for Unity's Vector2 (UnityEngine): a plain 2D value.
+namespace UnityEngine {
+	public struct Vector2 {
+		public float x;
+		public float y;
+
+		public Vector2(float x, float y) {
+			this.x = x;
+			this.y = y;
+		}
+
+		public override string ToString() {
+			return "(" + x + ", " + y + ")";
+		}
+	}
+}
