@@ -34,7 +34,7 @@ public static class ExampleScenes {
 
 		UIManager ui = SceneKit.Get<UIManager>(root);
 		ui._cameraMask = mask;
-		ui._mainView = MenuViews.Main(root);
+		ui._mainView = MenuViews.MainMenu(root);
 		ui._aboutView = MenuViews.About(root);
 		ui._storeView = MenuViews.Store(root);
 		ui._gameView = GameViewScene.Build(root);

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public static class MenuViews {
 
-	public static UIPanel Main(GameObject root) {
+	public static UIPanel MainMenu(GameObject root) {
 		UIPanel view = SceneKit.Panel("MainView", root);
 		GameObject go = view.gameObject;
 		SceneKit.Button("NewGameButton", go, typeof(NewGameButton), typeof(UIButtonSplash));
@@ -24,9 +24,7 @@ public static class MenuViews {
 	}
 
 	static void Checkbox(GameObject options, string name, string functionName) {
-		GameObject box = SceneKit.Obj(name, options, typeof(UICheckbox));
-		SceneKit.Sprite("Checkmark", box, "checkmark");
-		UICheckbox checkbox = SceneKit.Get<UICheckbox>(box);
+		UICheckbox checkbox = SceneKit.Get<UICheckbox>(SceneKit.Obj(name, options, typeof(UICheckbox)));
 		checkbox.eventReceiver = options;
 		checkbox.functionName = functionName;
 	}
