@@ -14,4 +14,13 @@ public class IntroTests {
 		Assert.Null(GameObject.Find("LogoDot(Clone)"));
 		Assert.NotNull(GameObject.Find("UI2DRoot"));
 	}
+
+	[Fact]
+	public void ATouchThatEndsSkipsTheRestOfTheIntro() {
+		TestGame.Prefs();
+		ExampleScenes.Start();
+		TestGame.Run("wait 1", "tap");
+		Assert.Null(GameObject.Find("LogoDot(Clone)"));
+		Assert.NotNull(GameObject.Find("UI2DRoot"));
+	}
 }
