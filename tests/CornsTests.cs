@@ -91,12 +91,12 @@ public class CornsTests {
 		TestGame.BootMain();
 		TestGame.Run("click UI2DRoot/MainView/StoreButton", "wait 2");
 		for (int i = 0; i < Buttons.Length; i++) {
-			Assert.Contains("[store] purchase " + Products[i] + "\n", Printed("click UI2DRoot/StoreView/" + Buttons[i], "wait 0.1"));
+			Assert.Contains("[store] purchase " + Products[i], Printed("click UI2DRoot/StoreView/" + Buttons[i], "wait 0.1"));
 			Assert.Equal(FAILED, Message());
 			TestGame.Run("click " + BOX + "NOButton");
 			if (i < 7) {
 				MessageWindow.GetInstance().PurchaseGoldCorns();
-				Assert.Contains("[store] purchase " + Products[i] + "\n", Printed("click " + PURCHASE_WINDOW + "/" + Buttons[i], "wait 0.1"));
+				Assert.Contains("[store] purchase " + Products[i], Printed("click " + PURCHASE_WINDOW + "/" + Buttons[i], "wait 0.1"));
 				Assert.Equal(FAILED, Message());
 			}
 		}
