@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 分数子弹：从消除的宝石飞出一小段，然后把分数加到 GameView 并销毁自己。
+/// 分数子弹：从消除的宝石飞出一小段，然后把分数加到 GameView（飘出 "+n"）并销毁自己。
 /// </summary>
 public class ScoreBulet : MonoBehaviour {
 
@@ -30,7 +30,7 @@ public class ScoreBulet : MonoBehaviour {
 		if (_frame >= FLY_FRAMES) {
 			_flying = false;
 			if (GameView.GetInstance() != null) {
-				GameView.GetInstance().AddScore(_score);
+				GameView.GetInstance().AddScoreByCombo(_score);
 			}
 			Destroy(gameObject);
 		}
