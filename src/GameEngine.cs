@@ -1828,6 +1828,8 @@ public class GameEngine : MonoBehaviour {
 			
 			GameObject effect = Object.Instantiate(DestroyIceEffectPrefab) as GameObject;
 			effect.transform.position = new Vector3(sprite.transform.position.x, sprite.transform.position.y, sprite.transform.position.z - 0.1f);
+			
+			NotifyWallDestroyed(xCo, yCo, xCo, yCo);
 		}
 		else if (StageManager.GetInstance().BackgroundBlockWall2(xCo, yCo)) {
 			StageManager.GetInstance().SetBackgroundWall1(xCo, yCo);
