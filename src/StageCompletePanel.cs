@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// 达到目标分数的面板：Show(true) 显示内容，Show(false) 隐藏内容，开始时隐藏。
-/// 只切换子对象，自己保持 active，所以 GetInstance 一直有效。
+/// 过关面板：Show(true) 显示内容，Show(false) 隐藏内容。
+/// 只切换子对象，自己保持 active（GameView 的缩放动画和 GetInstance 不受影响）。
 /// </summary>
 public class StageCompletePanel : MonoBehaviour {
 
@@ -11,7 +11,6 @@ public class StageCompletePanel : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		_instance = this;
-		Show(false);
 	}
 
 	public static StageCompletePanel GetInstance() {

@@ -35,7 +35,6 @@ public class StageManager {
 	private int _row;
 	private int _colum;
 	private int _currentStage = 1;
-	private int _wallBlockNum = 0;
 	private bool _victoryNotified = false;
 
 	private StageManager() {
@@ -52,9 +51,19 @@ public class StageManager {
 		get { return _currentStage; }
 	}
 
-	//挡住宝石的格子数（洞、石头、冰）
+	//现在挡住宝石的格子数（洞、石头、冰；敲碎后就不算了）
 	public int WallBlockNum {
-		get { return _wallBlockNum; }
+		get {
+			int num = 0;
+			for (int r = 0; r < _row; r++) {
+				for (int c = 0; c < _colum; c++) {
+					if (BackgroundBlockWall(r, c)) {
+						num++;
+					}
+				}
+			}
+			return num;
+		}
 	}
 
 	public void ReInitStageData(int stage) {
@@ -241,7 +250,6 @@ public class StageManager {
 			Debug.Log("StageManager: no layout for stage " + stage);
 		}
 
-		_wallBlockNum = 0;
 		for (int r = 0; r < _row; r++) {
 			for (int c = 0; c < _colum; c++) {
 				int line = _row - 1 - r;
@@ -253,9 +261,6 @@ public class StageManager {
 					}
 				}
 				_blocks[r, c] = block;
-				if (BackgroundBlockWall(r, c)) {
-					_wallBlockNum++;
-				}
 			}
 		}
 	}
