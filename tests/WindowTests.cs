@@ -29,7 +29,7 @@ public class WindowTests {
 	[Fact]
 	public void EffectsEndThemselvesAndTheGameWidgetsRespond() {
 		TestGame.StartStage(2);
-		TestGame.Run("click UI2DRoot/MessageWindow/MessageBox(Clone)/NOButton", "swipe 7 5 down", "wait 0.3");
+		TestGame.Run("click UI2DRoot/MessageWindow/MessageBox(Clone)/NOButton", "swipe 7 2 right", "wait 0.3");
 		Assert.NotNull(GameObject.Find("DestroyEffectRed(Clone)"));
 		GameObject spin = Object.Instantiate(Cube(0).DestroyEffectBlue) as GameObject;
 		GameObject fly = Object.Instantiate(Cube(0).DestroyEffectGreen) as GameObject;
@@ -79,7 +79,7 @@ public class WindowTests {
 		TestGame.Run("wait 0.1", "click PauseBox(Clone)/PauseRestartButton", "wait 4");
 		Assert.Null(GameObject.Find("PauseBox(Clone)"));
 		Assert.True(free == null);
-		Assert.NotNull(Cube(61));
+		Assert.NotNull(Cube(59));
 		PauseWindow.GetInstance().Show();
 		TestGame.Run("wait 0.1", "click PauseBox(Clone)/PauseBackButton", "wait 0.1");
 		Assert.Null(GameObject.Find("PauseBox(Clone)"));
