@@ -148,14 +148,14 @@ public class CharacterAction : MonoBehaviour {
 				_focusDot2.transform.localPosition	= new Vector3(0.0f, 99.0f, -1.0f);
 				_focusDot2.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 				tDot						= (CharacterFocusDot)(_focusDot2.GetComponent("CharacterFocusDot"));
-				tDot.SetDirection(CharacterFocusDot.DIRECTION_DOWN);
+				tDot.SetDirection(CharacterFocusDot.DIRECTION_RIGHT);
 				
 				_focusDot3	= Instantiate(focusDot) as GameObject;	
 				_focusDot3.transform.parent	= this.transform;
 				_focusDot3.transform.localPosition	= new Vector3(139.0f, 99.0f, -1.0f);
 				_focusDot3.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 				tDot						= (CharacterFocusDot)(_focusDot3.GetComponent("CharacterFocusDot"));
-				tDot.SetDirection(CharacterFocusDot.DIRECTION_RIGHT);
+				tDot.SetDirection(CharacterFocusDot.DIRECTION_DOWN);
 				
 				_focusDot4	= Instantiate(focusDot) as GameObject;	
 				_focusDot4.transform.parent	= this.transform;

@@ -227,13 +227,13 @@ public class GameCube : MonoBehaviour {
 							if (transform.localPosition.x - pos.x < MoveSpeed) {
 								transform.localPosition = new Vector3(pos.x, transform.localPosition.y, 0);
 							} else {
-								transform.localPosition = new Vector3(transform.localPosition.x - MoveSpeed, transform.localPosition.y, 0);
+								transform.localPosition = new Vector3(Mathf.Max(pos.x, transform.localPosition.x - MoveSpeed), transform.localPosition.y, 0);
 							}
 						} else {
 							if (pos.x - transform.localPosition.x < MoveSpeed) {
 								transform.localPosition = new Vector3(pos.x, transform.localPosition.y, 0);
 							} else {
-								transform.localPosition = new Vector3(transform.localPosition.x + MoveSpeed, transform.localPosition.y, 0);
+								transform.localPosition = new Vector3(Mathf.Min(pos.x, transform.localPosition.x + MoveSpeed), transform.localPosition.y, 0);
 							}
 						}
 					}
@@ -242,13 +242,13 @@ public class GameCube : MonoBehaviour {
 							if (transform.localPosition.y - pos.y < MoveSpeed) {
 								transform.localPosition = new Vector3(transform.localPosition.x, pos.y, 0);
 							} else {
-								transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y - MoveSpeed, 0);
+								transform.localPosition = new Vector3(transform.localPosition.x, Mathf.Max(pos.y, transform.localPosition.y - MoveSpeed), 0);
 							}
 						} else {
 							if (pos.y - transform.localPosition.y < MoveSpeed) {
 								transform.localPosition = new Vector3(transform.localPosition.x, pos.y, 0);
 							} else {
-								transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + MoveSpeed, 0);
+								transform.localPosition = new Vector3(transform.localPosition.x, Mathf.Min(pos.y, transform.localPosition.y + MoveSpeed), 0);
 							}
 						}
 					}

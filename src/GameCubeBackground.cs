@@ -22,8 +22,8 @@ public class GameCubeBackground : MonoBehaviour {
 		_xCo = (int)(transform.localPosition.y / GameEngine.GetInstance().tileHeight);
 		_yCo = (int)(transform.localPosition.x / GameEngine.GetInstance().tileWidth);
 		
-		// Only walls of kinds other than the listed wall and ice variants pass; everything else
-		// ignores presses.
+		// Holes (plain walls, which DestroyWallByChui cannot break) ignore presses; other tiles,
+		// breakable walls and ice pass on.
 		if ( StageManager.GetInstance().BackgroundBlockWall( _xCo,_yCo )
 		 	&&! StageManager.GetInstance().BackgroundBlockWall1( _xCo,_yCo )
 			&&! StageManager.GetInstance().BackgroundBlockWall2( _xCo,_yCo )

@@ -761,7 +761,7 @@ public class GameEngine : MonoBehaviour {
 				}
 			}
 			
-			for (j=yCo+1; j<row; j++) {
+			for (j=yCo+1; j<colum; j++) {
 				if (IsCubeOfType(xCo, j, _data[xCo, yCo])) {
 					if (magic  && _data[xCo, yCo]!=GAME_CUBE_WOOD) {
 						InvokeSkillMagic(xCo, j, _data[xCo, yCo]);
@@ -1035,7 +1035,7 @@ public class GameEngine : MonoBehaviour {
 	private void FixColum(int col) {
 		bool[] complete = new bool[row];
 		GameObject repeatedObj = null;
-		for (int i = 0; i < 7; i++) {
+		for (int i = 0; i < row; i++) {
 			complete[i] = false;
 		}
 		
@@ -1055,7 +1055,7 @@ public class GameEngine : MonoBehaviour {
 		
 		if (repeatedObj != null) {
 			int emptyRow = 0;
-			for (; emptyRow < 7; emptyRow++) {
+			for (; emptyRow < row; emptyRow++) {
 				if (!complete[emptyRow]) {
 					break;
 				}
@@ -2166,16 +2166,12 @@ public class GameEngine : MonoBehaviour {
 	
 	public void GamePause() {
 		_gamePause = true;
-		if (timeMode) {
-			backupPauseTime = System.DateTime.Now;
-		}
+		backupPauseTime = System.DateTime.Now;
 	}
 	
 	public void GameResume() {
-		if (timeMode) {
-			System.DateTime time = System.DateTime.Now;
-			_gameStartTime = _gameStartTime.AddMilliseconds(time.Subtract(backupPauseTime).TotalMilliseconds);
-		}
+		System.DateTime time = System.DateTime.Now;
+		_gameStartTime = _gameStartTime.AddMilliseconds(time.Subtract(backupPauseTime).TotalMilliseconds);
 		_gamePause = false;
 	}
 	

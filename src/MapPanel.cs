@@ -188,7 +188,7 @@ public class MapPanel : MonoBehaviour
 			}
 
 			MapGoPosX(1, stageObjs1[targetCity-1].transform.localPosition.y);
-			MapGoPosX(2, stageObjs1[0].transform.localPosition.y);
+			MapGoPosX(2, stageObjs2[0].transform.localPosition.y);
 		}
 		else {
 			// all stages  on map1

@@ -64,9 +64,12 @@ public class PauseTests {
 		Assert.False(GameEngine.GetInstance().IsGamePause());
 	}
 
-	[Fact]
-	public void TheClockStandsStillWhilePausedAndASecondPauseKeepsItsStart() {
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void TheClockStandsStillWhilePausedAndASecondPauseKeepsItsStart(bool timeMode) {
 		Play();
+		GameEngine.GetInstance().timeMode = timeMode;
 		TestGame.Run("click UI2DRoot/GameView/PauseButton", "wait 1.5");
 		int left = SecondsLeft();
 		Thread.Sleep(2100);

@@ -14,5 +14,13 @@ namespace UnityEngine {
 		public static float Floor(float f) {
 			return (float)Math.Floor(f);
 		}
+
+		public static float Max(float a, float b) {
+			return Math.Max(a, b);
+		}
+
+		public static float Min(float a, float b) {
+			return Math.Min(a, b);
+		}
 	}
 }
