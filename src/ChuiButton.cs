@@ -70,7 +70,7 @@ public class ChuiButton : MonoBehaviour {
 				MessageWindow.GetInstance().PurchaseGoldCorns();
 				return;
 			}
-			MusicManager.GetInstance().PlaySE(19, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_USE_CORNS, 100, 2);
 
 						GameEngine.GetInstance().ChuiMode = true;
 				}

@@ -56,7 +56,7 @@ public class GameClock : MonoBehaviour {
 				_lastSecond = delta;
 
 			if (delta%2 == 0 && delta != 0) {
-					MusicManager.GetInstance().PlaySE(17,100, 2);
+					MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_WARNING,100, 2);
 			}
 			}
 

@@ -144,7 +144,7 @@ public class GameCube : MonoBehaviour {
 			// alive.
 			if (_pendingDestroyFrameCount == (PENDING_DESTROY_FRAME_COUNT + _delayFrames)) {
 				showEffect = InvokeDestroyEffect(false);
-				MusicManager.GetInstance().PlaySE(20, 100, 3);
+				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_SAND, 100, 3);
 			} 
 			
 			// A chain layer was removed, so the cube survives: clear the pending state and snap
@@ -214,7 +214,7 @@ public class GameCube : MonoBehaviour {
 					// ドロップ音
 					if (!_falled) {
 						_falled = true;
-						MusicManager.GetInstance().PlaySE(2, 100, 3);
+						MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_FALL_GROUND, 100, 3);
 					}
 				}
 				// cubeの座標は対象座標は違う場合、
@@ -494,21 +494,21 @@ public class GameCube : MonoBehaviour {
 			// blockは壊れる的処理
 			StageManager.GetInstance().SetBackgroundBlank(_xCo, _yCo);
 			GameEngine.GetInstance().NotifyCubeNChained(_xCo, _yCo, _type, gameObject);
-			MusicManager.GetInstance().PlaySE(16, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_CHAIN_OUT, 100, 2);
 			
 		} else if ( StageManager.GetInstance().BackgroundBlockDChain( _xCo,_yCo ) ) {
 			Debug.Log("DestroyByChui   d chain");
 			EnableChain1();
 			// blockは壊れる的処理
 			StageManager.GetInstance().SetBackgroundChain1(_xCo, _yCo);
-			MusicManager.GetInstance().PlaySE(16, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_CHAIN_OUT, 100, 2);
 			
 		} else if ( StageManager.GetInstance().BackgroundBlockTChain( _xCo,_yCo ) ) {
 			Debug.Log("DestroyByChui   T chain");
 			EnableChain2();
 			// blockは壊れる的処理
 			StageManager.GetInstance().SetBackgroundChain2(_xCo, _yCo);
-			MusicManager.GetInstance().PlaySE(21, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ROCK, 100, 2);
 			GameObject destroyEffect = Instantiate(DestroyRockPrefab) as GameObject;
 			destroyEffect.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z-0.1f);
 		} else {
@@ -547,7 +547,7 @@ public class GameCube : MonoBehaviour {
 			// sprite.
 			SetCubeType(0);
 			
-			MusicManager.GetInstance().PlaySE(3, 100, 1);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_DESTROY, 100, 1);
 			
 			// Old and current coordinates are passed equal because the hammer destroys in place
 			// without a pending delay.
@@ -570,7 +570,7 @@ public class GameCube : MonoBehaviour {
 		if (destroying) {
 			destroyingEffect = Instantiate(DestroyingEffectPrefab) as GameObject;
 			destroyingEffect.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z-0.1f);
-			MusicManager.GetInstance().PlaySE(1, 10, 1);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_DESTROYING, 10, 1);
 			
 			return false;
 		}
@@ -581,21 +581,21 @@ public class GameCube : MonoBehaviour {
 			// blockは壊れる的処理
 			StageManager.GetInstance().SetBackgroundBlank(_xCo, _yCo);
 			GameEngine.GetInstance().NotifyCubeNChained(_xCo, _yCo, _type, gameObject);
-			MusicManager.GetInstance().PlaySE(16, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_CHAIN_OUT, 100, 2);
 			return true;
 		} else if ( StageManager.GetInstance().BackgroundBlockDChain( _xCo,_yCo ) ) {
 			Debug.Log("InvokeDestroyEffect   d chain");
 			EnableChain1();
 			// blockは壊れる的処理
 			StageManager.GetInstance().SetBackgroundChain1(_xCo, _yCo);
-			MusicManager.GetInstance().PlaySE(16, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_CHAIN_OUT, 100, 2);
 			return true;
 		} else if ( StageManager.GetInstance().BackgroundBlockTChain( _xCo,_yCo ) ) {
 			Debug.Log("DestroyByChui   T chain");
 			EnableChain2();
 			// blockは壊れる的処理
 			StageManager.GetInstance().SetBackgroundChain2(_xCo, _yCo);
-			MusicManager.GetInstance().PlaySE(21, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ROCK, 100, 2);
 			GameObject rockEffect = Instantiate(DestroyRockPrefab) as GameObject;
 			rockEffect.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z-0.1f);
 			return true;

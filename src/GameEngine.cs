@@ -202,7 +202,7 @@ public class GameEngine : MonoBehaviour {
 					GameClock.GetInstance().UpdateTimeEx(timeLimit*1000-_timeBonusValue*1000, timeLimit);
 					if (_timeBonusValue%_timeBonusStep == 0) {
 						if(_timeBonusValue%10==0){
-							MusicManager.GetInstance().PlaySE(18, 100, 2);	
+							MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_CORNS, 100, 2);	
 						}
 						UserManager.GetInstance().AddCorns(1);
 					}
@@ -589,19 +589,19 @@ public class GameEngine : MonoBehaviour {
 	public int GetMagicFactor() {
 		switch(magicFactor){
 		case 2:
-			MusicManager.GetInstance().PlaySE(8, 100, 3);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_COMBO_2, 100, 3);
 			break;
 		case 3:
-			MusicManager.GetInstance().PlaySE(9, 100, 3);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_COMBO_3, 100, 3);
 			break;
 		case 4:
-			MusicManager.GetInstance().PlaySE(10, 100, 3);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_COMBO_4, 100, 3);
 			break;
 		case 5:
-			MusicManager.GetInstance().PlaySE(11, 100, 3);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_COMBO_5, 100, 3);
 			break;
 		case 6:
-			MusicManager.GetInstance().PlaySE(12, 100, 3);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_COMBO_6, 100, 3);
 			break;
 		case 7:
 		case 8:
@@ -618,7 +618,7 @@ public class GameEngine : MonoBehaviour {
 		case 19:
 		case 20:
 			
-			MusicManager.GetInstance().PlaySE(13, 100, 3);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_COMBO_7, 100, 3);
 			break;
 		}
 		return magicFactor;
@@ -795,7 +795,7 @@ public class GameEngine : MonoBehaviour {
 			second = currentTime;
 		}
 		_gameStartTime = _gameStartTime.AddSeconds(second);
-		MusicManager.GetInstance().PlaySE(7, 100, 3);
+		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_MAGIC_CLOCK, 100, 3);
 	}
 	
 	private bool CheckCanMove(int xCo, int yCo) {
@@ -1679,7 +1679,7 @@ public class GameEngine : MonoBehaviour {
 			sprite.spriteName = "cubeBackground1";
 			sprite.alpha = 1;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(2, 100, 3);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_FALL_GROUND, 100, 3);
 		}
 		else if (StageManager.GetInstance().BackgroundBlockIce5(xCo, yCo)) {
 			StageManager.GetInstance().SetBackgroundIce4(xCo, yCo);
@@ -1687,7 +1687,7 @@ public class GameEngine : MonoBehaviour {
 			sprite.spriteName = "cubeTerrainIce4";
 			sprite.alpha = 1;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(23, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ICE, 100, 2);
 			
 			GameObject effect = Object.Instantiate(DestroyIceEffectPrefab) as GameObject;
 			effect.transform.position = new Vector3(sprite.transform.position.x, sprite.transform.position.y, sprite.transform.position.z - 0.1f);
@@ -1698,7 +1698,7 @@ public class GameEngine : MonoBehaviour {
 			sprite.spriteName = "cubeTerrainIce3";
 			sprite.alpha = 1;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(23, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ICE, 100, 2);
 			
 			GameObject effect = Object.Instantiate(DestroyIceEffectPrefab) as GameObject;
 			effect.transform.position = new Vector3(sprite.transform.position.x, sprite.transform.position.y, sprite.transform.position.z - 0.1f);
@@ -1709,7 +1709,7 @@ public class GameEngine : MonoBehaviour {
 			sprite.spriteName = "cubeTerrainIce2";
 			sprite.alpha = 1;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(23, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ICE, 100, 2);
 			
 			GameObject effect = Object.Instantiate(DestroyIceEffectPrefab) as GameObject;
 			effect.transform.position = new Vector3(sprite.transform.position.x, sprite.transform.position.y, sprite.transform.position.z - 0.1f);
@@ -1720,7 +1720,7 @@ public class GameEngine : MonoBehaviour {
 			sprite.spriteName = "cubeTerrainIce1";
 			sprite.alpha = 1;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(23, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ICE, 100, 2);
 			
 			GameObject effect = Object.Instantiate(DestroyIceEffectPrefab) as GameObject;
 			effect.transform.position = new Vector3(sprite.transform.position.x, sprite.transform.position.y, sprite.transform.position.z - 0.1f);
@@ -1731,7 +1731,7 @@ public class GameEngine : MonoBehaviour {
 			sprite.spriteName = "cubeBackground";
 			sprite.alpha = 1;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(23, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ICE, 100, 2);
 			
 			GameObject effect = Object.Instantiate(DestroyIceEffectPrefab) as GameObject;
 			effect.transform.position = new Vector3(sprite.transform.position.x, sprite.transform.position.y, sprite.transform.position.z - 0.1f);
@@ -1744,7 +1744,7 @@ public class GameEngine : MonoBehaviour {
 			sprite.spriteName = "cubeBackground7";
 			sprite.alpha = 1;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(21, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ROCK, 100, 2);
 			
 			GameObject effect = Object.Instantiate(DestroyWallEffectPrefab) as GameObject;
 			effect.transform.position = new Vector3(sprite.transform.position.x, sprite.transform.position.y, sprite.transform.position.z - 0.1f);
@@ -1755,7 +1755,7 @@ public class GameEngine : MonoBehaviour {
 			sprite.spriteName = "cubeBackground";
 			sprite.alpha = 1;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(21, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ROCK, 100, 2);
 			
 			GameObject effect = Object.Instantiate(DestroyWallEffectPrefab) as GameObject;
 			effect.transform.position = new Vector3(sprite.transform.position.x, sprite.transform.position.y, sprite.transform.position.z - 0.1f);
@@ -1780,7 +1780,7 @@ public class GameEngine : MonoBehaviour {
 			sprite.spriteName = "cubeTerrainIce4";
 			sprite.alpha = 1;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(23, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ICE, 100, 2);
 			
 			GameObject effect = Object.Instantiate(DestroyIceEffectPrefab) as GameObject;
 			effect.transform.position = new Vector3(sprite.transform.position.x, sprite.transform.position.y, sprite.transform.position.z - 0.1f);
@@ -1791,7 +1791,7 @@ public class GameEngine : MonoBehaviour {
 			sprite.spriteName = "cubeTerrainIce3";
 			sprite.alpha = 1;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(23, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ICE, 100, 2);
 			
 			GameObject effect = Object.Instantiate(DestroyIceEffectPrefab) as GameObject;
 			effect.transform.position = new Vector3(sprite.transform.position.x, sprite.transform.position.y, sprite.transform.position.z - 0.1f);
@@ -1802,7 +1802,7 @@ public class GameEngine : MonoBehaviour {
 			sprite.spriteName = "cubeTerrainIce2";
 			sprite.alpha = 1;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(23, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ICE, 100, 2);
 			
 			GameObject effect = Object.Instantiate(DestroyIceEffectPrefab) as GameObject;
 			effect.transform.position = new Vector3(sprite.transform.position.x, sprite.transform.position.y, sprite.transform.position.z - 0.1f);
@@ -1813,7 +1813,7 @@ public class GameEngine : MonoBehaviour {
 			sprite.spriteName = "cubeTerrainIce1";
 			sprite.alpha = 1;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(23, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ICE, 100, 2);
 			
 			GameObject effect = Object.Instantiate(DestroyIceEffectPrefab) as GameObject;
 			effect.transform.position = new Vector3(sprite.transform.position.x, sprite.transform.position.y, sprite.transform.position.z - 0.1f);
@@ -1824,7 +1824,7 @@ public class GameEngine : MonoBehaviour {
 			sprite.spriteName = "cubeBackground";
 			sprite.alpha = 1;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(23, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ICE, 100, 2);
 			
 			GameObject effect = Object.Instantiate(DestroyIceEffectPrefab) as GameObject;
 			effect.transform.position = new Vector3(sprite.transform.position.x, sprite.transform.position.y, sprite.transform.position.z - 0.1f);
@@ -1837,7 +1837,7 @@ public class GameEngine : MonoBehaviour {
 			sprite.spriteName = "cubeBackground7";
 			sprite.alpha = 1;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(21, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ROCK, 100, 2);
 			
 			GameObject effect = Object.Instantiate(DestroyWallEffectPrefab) as GameObject;
 			effect.transform.position = new Vector3(sprite.transform.position.x, sprite.transform.position.y, sprite.transform.position.z - 0.1f);
@@ -1849,7 +1849,7 @@ public class GameEngine : MonoBehaviour {
 			sprite.spriteName = "cubeBackground";
 			sprite.alpha = 1;
 			sprite.MarkAsChanged();
-			MusicManager.GetInstance().PlaySE(21, 100, 2);
+			MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_ROCK, 100, 2);
 			
 			GameObject effect = Object.Instantiate(DestroyWallEffectPrefab) as GameObject;
 			effect.transform.position = new Vector3(sprite.transform.position.x, sprite.transform.position.y, sprite.transform.position.z - 0.1f);

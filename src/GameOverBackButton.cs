@@ -26,7 +26,7 @@ public class GameOverBackButton : MonoBehaviour {
 		GameView.GetInstance().BackMainMenu();
 
 
-		MusicManager.GetInstance().PlayBGM(3, 100);
+		MusicManager.GetInstance().PlayBGM(MusicManager.BGM_CLIP_MAINMENU, 100);
 
 	}
 }

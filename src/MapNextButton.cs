@@ -10,7 +10,7 @@ public class MapNextButton : MonoBehaviour {
 	void OnClick() 
 	{
 		// PlaySound
-		MusicManager.GetInstance().PlaySE(19, 100, 2);
+		MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_USE_CORNS, 100, 2);
 
 		MapPanel.GetInstance().NotifyNextMapButtonClicked();
 	}

@@ -157,7 +157,7 @@ public class UIManager : MonoBehaviour
 			case VIEW_GAME:
 				_gameView.gameObject.active = true;
 				_gameView.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
-				MusicManager.GetInstance().PlayBGM(2, 100);
+				MusicManager.GetInstance().PlayBGM(MusicManager.BGM_CLIP_BG, 100);
 				BackgroundPanel.GetInstance().ShowGameBg();
 				// Game view starts from the stage stored on the user.
 				GameView.GetInstance().GameStartFromStage(UserManager.GetInstance().Stage);
