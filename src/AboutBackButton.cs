@@ -5,6 +5,6 @@ using UnityEngine;
 /// </summary>
 public class AboutBackButton : MonoBehaviour {
 	void OnClick() {		
-		UIManager.GetInstance().ShowView(1);
+		UIManager.GetInstance().ShowView(UIManager.VIEW_MAIN);
 	}
 }

@@ -110,16 +110,16 @@ public class GameEngine : MonoBehaviour {
 			}
 			else {		
 				switch (UIManager.GetInstance().CurrentView()) {
-				case 2:
+				case UIManager.VIEW_GAME:
 					GameView.GetInstance().GamePause();
 					break;
-				case 3:
-				case 4:
-				case 5:
-				case 7:
-					UIManager.GetInstance().ShowView(1);
+				case UIManager.VIEW_CHART:
+				case UIManager.VIEW_ABOUT:
+				case UIManager.VIEW_STORE:
+				case UIManager.VIEW_CHAPTER:
+					UIManager.GetInstance().ShowView(UIManager.VIEW_MAIN);
 					break;
-				case 1:
+				case UIManager.VIEW_MAIN:
 					AndroidJavaObject currentActivity;
 					
 					AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
@@ -321,7 +321,7 @@ public class GameEngine : MonoBehaviour {
 							
 							if (UserManager.GetInstance().Stage > 5) {
 								if (!UserManager.GetInstance().NotifiedForReview && UserManager.GetInstance().Stage%3==0) {
-									MessageWindow.GetInstance().ShowMessage("", "送你5000金币去给我们写个5星评价可以吗？谢谢亲！", 6);
+									MessageWindow.GetInstance().ShowMessage("", "送你5000金币去给我们写个5星评价可以吗？谢谢亲！", MessageWindow.MESSAGE_WINDOW_CUSTOMER_REVIEW);
 								}
 							}
 						}
@@ -1485,18 +1485,18 @@ public class GameEngine : MonoBehaviour {
 		}
 		
 		switch(direction) {
-		case (0):
+		case GameCube.TOUCH_DIRECTION_NONE:
 			return;
-		case (3):
+		case GameCube.TOUCH_DIRECTION_LEFT:
 			ty = _pressedCubeY-1;
 			break;
-		case (4):
+		case GameCube.TOUCH_DIRECTION_RIGHT:
 			ty = _pressedCubeY+1;
 			break;
-		case (2):
+		case GameCube.TOUCH_DIRECTION_DOWN:
 			tx = _pressedCubeX-1;
 			break;
-		case (1):
+		case GameCube.TOUCH_DIRECTION_UP:
 			tx = _pressedCubeX+1;
 			break;
 		}
@@ -1516,7 +1516,7 @@ public class GameEngine : MonoBehaviour {
 			gameCube.StartMove(1.0f);
 			_data[xCo,yCo] = GAME_CUBE_NONE;
 			_cubeData[xCo,yCo] = null;
-			if (direction!=1) { 
+			if (direction!=GameCube.TOUCH_DIRECTION_UP) { 
 				if (_data[xCo,yCo] == GAME_CUBE_DESTROYING) {
 					_data[xCo,yCo] = GAME_CUBE_NONE;
 				}

@@ -151,7 +151,7 @@ public class GameView : MonoBehaviour {
 		// Teardown comes before switching to view 1, then the ad and the failure report.
 		GameEngine.GetInstance().GameDestroy(); 
 
-		UIManager.GetInstance().ShowView(1);
+		UIManager.GetInstance().ShowView(UIManager.VIEW_MAIN);
 
 		AdBannerManager.GetInstance().ShowInterstitialAD();
 		Umeng.GA.FailLevel ("Level " + UserManager.GetInstance().Stage);
@@ -514,7 +514,7 @@ public class GameView : MonoBehaviour {
 		_pause = false;
 
 
-		UIManager.GetInstance().ShowView(1);
+		UIManager.GetInstance().ShowView(UIManager.VIEW_MAIN);
 		
 		
 		
@@ -528,7 +528,7 @@ public class GameView : MonoBehaviour {
 		iTween.MoveTo (_gameOverPanel.gameObject, iTween.Hash ("position", new Vector3 (768.0f, 0.0f, 0.0f), "time", 2, "islocal", true));
 		
 
-		UIManager.GetInstance().ShowView(1);
+		UIManager.GetInstance().ShowView(UIManager.VIEW_MAIN);
 		
 		
 		

@@ -18,13 +18,13 @@ public class MessageOKButton : MonoBehaviour {
 			// Stage was just set to 1, and 1 % 8 == 1, so this branch shows view 6.
 			UserManager.GetInstance().Stage	= 1;
 			if(UserManager.GetInstance().Stage % 8 == 1) {
-				UIManager.GetInstance().ShowView(6);
+				UIManager.GetInstance().ShowView(UIManager.VIEW_MAP);
 			} else {
-				UIManager.GetInstance().ShowView(2);	
+				UIManager.GetInstance().ShowView(UIManager.VIEW_GAME);	
 			}
 			break;
 		case MessageWindow.MESSAGE_WINDOW_BUY_CORNS_CONFIRM:
-			UIManager.GetInstance().ShowView(5);	
+			UIManager.GetInstance().ShowView(UIManager.VIEW_STORE);	
 			break;
 		case MessageWindow.MESSAGE_WINDOW_PURCHASE_IN_GAME:
 			MessageWindow.GetInstance().PurchaseGoldCorns();

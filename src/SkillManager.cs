@@ -37,8 +37,8 @@ class Skill {
         _typeCount = count;
         // Patterns and the scratch copy are fixed at 7 to match QUEUE_SIZE. A count above 7 or
         // above arr.Length throws.
-        _skillTypes = new int[7];
-        _tempArray = new int[7];
+        _skillTypes = new int[QUEUE_SIZE];
+        _tempArray = new int[QUEUE_SIZE];
         for (int i = 0; i < count; i++)
         {
             _skillTypes[i] = arr[i];
@@ -94,7 +94,7 @@ class Skill {
         _instance = this;
         // GetRepeatCount copies the queue into this buffer, which must be at least QUEUE_SIZE
         // long.
-        _tempArray = new int[7];
+        _tempArray = new int[QUEUE_SIZE];
     }
 	
 	// Update is called once per frame
