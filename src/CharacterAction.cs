@@ -44,10 +44,10 @@ public class CharacterAction : MonoBehaviour {
 		_orignalPosition	= transform.localPosition;
 		_orignalRotation	= transform.localRotation;
 		
-		_characterSprite	= (UISprite)((gameObject.transform.FindChild("CharacterSprite") as Transform).GetComponent("UISprite"));
-		_attackSprite		= (UISprite)((gameObject.transform.FindChild("AttackTarget") as Transform).GetComponent("UISprite"));
+		_characterSprite	= (UISprite)(gameObject.transform.FindChild("CharacterSprite").GetComponent("UISprite"));
+		_attackSprite		= (UISprite)(gameObject.transform.FindChild("AttackTarget").GetComponent("UISprite"));
 		// Start requires children named CharacterSprite, AttackTarget and KO.
-		_koSprite				= (UISprite)((gameObject.transform.FindChild("KO") as Transform).GetComponent("UISprite"));
+		_koSprite				= (UISprite)(gameObject.transform.FindChild("KO").GetComponent("UISprite"));
 		
 		_orignalScale = _characterSprite.transform.localScale;
 		_orignalKOScale	= _koSprite.transform.localScale;

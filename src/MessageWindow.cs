@@ -56,17 +56,17 @@ public class MessageWindow : MonoBehaviour {
 		_window.transform.localPosition								= new Vector3(0.0f, 0.0f, -5.0f);
 		
 		UILabel content, title;
-		title				= (UILabel)((_window.transform.FindChild("Label") as Transform).GetComponent("UILabel"));
-		content				= (UILabel)((_window.transform.FindChild("Message-Label") as Transform).GetComponent("UILabel"));
+		title				= (UILabel)(_window.transform.FindChild("Label").GetComponent("UILabel"));
+		content				= (UILabel)(_window.transform.FindChild("Message-Label").GetComponent("UILabel"));
 		content.text		= message;
 		title.text			= string.Empty;
 		
 		UIImageButton okButton, noButton;
-		okButton				= (UIImageButton)((_window.transform.FindChild("OKButton") as Transform).GetComponent("UIImageButton"));
+		okButton				= (UIImageButton)(_window.transform.FindChild("OKButton").GetComponent("UIImageButton"));
 		okButton.transform.localScale		= new Vector3(0f, 0f, 0f);
-		noButton				= (UIImageButton)((_window.transform.FindChild("NOButton") as Transform).GetComponent("UIImageButton"));
+		noButton				= (UIImageButton)(_window.transform.FindChild("NOButton").GetComponent("UIImageButton"));
 		UISprite yesSprite;
-		yesSprite				= (UISprite)((noButton.transform.FindChild("Sprite (CN-Yes)") as Transform).GetComponent("UISprite"));
+		yesSprite				= (UISprite)(noButton.transform.FindChild("Sprite (CN-Yes)").GetComponent("UISprite"));
 		yesSprite.spriteName	= "CN-OK";
 		
 		// Type decides what MessageOKButton does on confirm.
@@ -86,8 +86,8 @@ public class MessageWindow : MonoBehaviour {
 		_window.transform.localPosition								= new Vector3(0.0f, 0.0f, -5.0f);
 		
 		UILabel content, _title;
-		_title				= (UILabel)((_window.transform.FindChild("Label") as Transform).GetComponent("UILabel"));
-		content				= (UILabel)((_window.transform.FindChild("Message-Label") as Transform).GetComponent("UILabel"));
+		_title				= (UILabel)(_window.transform.FindChild("Label").GetComponent("UILabel"));
+		content				= (UILabel)(_window.transform.FindChild("Message-Label").GetComponent("UILabel"));
 		content.text		= message;
 		_title.text			= title;
 		

@@ -49,7 +49,7 @@ public class WaitingWindow : MonoBehaviour {
         
         _window = Instantiate(waitingWindowPrefab) as GameObject;
         UILabel content;
-        content         = (UILabel)((_window.transform.FindChild("WaitingLabel") as Transform).GetComponent("UILabel"));
+        content         = (UILabel)(_window.transform.FindChild("WaitingLabel").GetComponent("UILabel"));
 		content.text    = message;
         
         _waitEvent = waitEvent;
