@@ -137,19 +137,19 @@ public class GameCube : MonoBehaviour {
 		}
 		// cube当たって場合
 		if (_pendingDestroy) {
-			bool showEffect = false;
+			bool chainRemoved = false;
 			++_pendingDestroyFrameCount;
 			// Destroy frame is reached once: count 15 plus the largest delay passed to DestroyMe.
 			// InvokeDestroyEffect(false) here may only strip a chain layer and keep the cube
 			// alive.
 			if (_pendingDestroyFrameCount == (PENDING_DESTROY_FRAME_COUNT + _delayFrames)) {
-				showEffect = InvokeDestroyEffect(false);
+				chainRemoved = InvokeDestroyEffect(false);
 				MusicManager.GetInstance().PlaySE(MusicManager.SE_CLIP_SAND, 100, 3);
 			} 
 			
 			// A chain layer was removed, so the cube survives: clear the pending state and snap
 			// back from the shake to the position saved when destruction began.
-			if (showEffect) {
+			if (chainRemoved) {
 				_pendingDestroy = false;
 				_pendingDestroyFrameCount = 0;
 				transform.localPosition = lastPosition;
@@ -734,62 +734,62 @@ public class GameCube : MonoBehaviour {
 	/// </summary>
 	public void SetCubeType(int type) {
 		_type = type;
-		GameObject backgroundSprite = (transform.FindChild("Background")).gameObject;
+		GameObject background = (transform.FindChild("Background")).gameObject;
 		UIImageButton imageButtonComponent = (UIImageButton)this.gameObject.GetComponent(typeof(UIImageButton));
 		
-		UISprite sp = backgroundSprite.GetComponent(typeof(UISprite)) as UISprite;
+		UISprite backgroundSprite = background.GetComponent(typeof(UISprite)) as UISprite;
 		switch (_type) {
 		//red
 		case 1:
 			imageButtonComponent.normalSprite = "Cube1";
 			imageButtonComponent.hoverSprite = "Cube1";
 			imageButtonComponent.pressedSprite = "Cube1";
-			sp.spriteName = "Cube1";
+			backgroundSprite.spriteName = "Cube1";
 			break;
 		//紫
 		case 2:
 			imageButtonComponent.normalSprite = "Cube2";
 			imageButtonComponent.hoverSprite ="Cube2";
 			imageButtonComponent.pressedSprite = "Cube2";
-			sp.spriteName = "Cube2";
+			backgroundSprite.spriteName = "Cube2";
 			break;
 		//green
 		case 3:
 			imageButtonComponent.normalSprite = "Cube3";
 			imageButtonComponent.hoverSprite = "Cube3";
 			imageButtonComponent.pressedSprite = "Cube3";
-			sp.spriteName = "Cube3";
+			backgroundSprite.spriteName = "Cube3";
 			break;
 		//黄色
 		case 4:
 			imageButtonComponent.normalSprite = "Cube4";
 			imageButtonComponent.hoverSprite = "Cube4";
 			imageButtonComponent.pressedSprite = "Cube4";
-			sp.spriteName = "Cube4";
+			backgroundSprite.spriteName = "Cube4";
 			break;
 		//blue
 		case 5:
 			imageButtonComponent.normalSprite = "Cube5";
 			imageButtonComponent.hoverSprite = "Cube5";
 			imageButtonComponent.pressedSprite = "Cube5";
-			sp.spriteName = "Cube5";
+			backgroundSprite.spriteName = "Cube5";
 			break;
 		//オレンジ
 		case 6:
 			imageButtonComponent.normalSprite = "Cube6";
 			imageButtonComponent.hoverSprite = "Cube6";
 			imageButtonComponent.pressedSprite = "Cube6";
-			sp.spriteName = "Cube6";
+			backgroundSprite.spriteName = "Cube6";
 			break;
 		//灰色(black)
 		case 7:
 			imageButtonComponent.normalSprite = "Cube7";
 			imageButtonComponent.hoverSprite = "Cube7";
 			imageButtonComponent.pressedSprite = "Cube7";
-			sp.spriteName = "Cube7";
+			backgroundSprite.spriteName = "Cube7";
 			break;
 		default:
-			Destroy(sp);
+			Destroy(backgroundSprite);
 			break;
 		}
 	}

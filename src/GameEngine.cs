@@ -949,12 +949,12 @@ public class GameEngine : MonoBehaviour {
 					cubeTest.SetCoordinates (r, c);
 				}
 				
-				GameObject gameCube = Object.Instantiate(cubeBackgroundPrefab) as GameObject;
-				_backgroundBlock[r,c] = gameCube;
-				gameCube.transform.parent = _backgroundPanel.transform;
-				gameCube.transform.localScale = new Vector3(tileWidth, tileHeight, 1);
-				gameCube.transform.localPosition = new Vector3(c * tileWidth, r * tileHeight, 1);
-				UISprite backgroundSprite = gameCube.GetComponent(typeof(UISprite)) as UISprite;
+				GameObject background = Object.Instantiate(cubeBackgroundPrefab) as GameObject;
+				_backgroundBlock[r,c] = background;
+				background.transform.parent = _backgroundPanel.transform;
+				background.transform.localScale = new Vector3(tileWidth, tileHeight, 1);
+				background.transform.localPosition = new Vector3(c * tileWidth, r * tileHeight, 1);
+				UISprite backgroundSprite = background.GetComponent(typeof(UISprite)) as UISprite;
 				
 				if (StageManager.GetInstance().BackgroundBlockWall1(r,c)) {
 					backgroundSprite.spriteName = "cubeBackground7";
@@ -1106,13 +1106,13 @@ public class GameEngine : MonoBehaviour {
 		
 		GameCube oldCube = _cubeData[xCo, yCo].GetComponent(typeof(GameCube)) as GameCube;
 		
-		int oldCui = oldCube.GetPrevX();
-		int oldCuj = oldCube.GetPrevY();
+		int prevX = oldCube.GetPrevX();
+		int prevY = oldCube.GetPrevY();
 		
-		if (oldCui >= 0 && oldCuj >= 0 && _cubeData[oldCui, oldCuj] != null) {
-			oldCube = _cubeData[oldCui, oldCuj].GetComponent(typeof(GameCube)) as GameCube;
-			if (oldCui != oldCube.GetPrevX() || oldCuj != oldCube.GetPrevY()) {
-				_cubeData[oldCui, oldCuj] = null;
+		if (prevX >= 0 && prevY >= 0 && _cubeData[prevX, prevY] != null) {
+			oldCube = _cubeData[prevX, prevY].GetComponent(typeof(GameCube)) as GameCube;
+			if (prevX != oldCube.GetPrevX() || prevY != oldCube.GetPrevY()) {
+				_cubeData[prevX, prevY] = null;
 			}
 		}				
 		
@@ -1296,7 +1296,7 @@ public class GameEngine : MonoBehaviour {
 					continue;
 				}
 				
-				int temp = _data[xCo,yCo];
+				int cubeType = _data[xCo,yCo];
 				
 				if (xCo >=1) {
 					_data[xCo,yCo] = _data[xCo-1,yCo];
@@ -1306,21 +1306,21 @@ public class GameEngine : MonoBehaviour {
 					&& !StageManager.GetInstance().BackgroundBlockDChain(xCo-1,yCo)
 					&& !StageManager.GetInstance().BackgroundBlockTChain(xCo-1,yCo)
 					&& !StageManager.GetInstance().BackgroundBlockWall(xCo-1,yCo) 
-					&& CheckIfCanWitchSingle(xCo-1, yCo, temp)) 
+					&& CheckIfCanWitchSingle(xCo-1, yCo, cubeType)) 
 				{
-					_data[xCo,yCo] = temp;
+					_data[xCo,yCo] = cubeType;
 					StoreHint(xCo, yCo, HINT_DRECTION_DOWN);
 					return true;
 				}
 				
 				if (xCo >= 1 && _data[xCo-1,yCo]==GAME_CUBE_NONE 
 					&& !StageManager.GetInstance().BackgroundBlockWall(xCo-1,yCo)) {
-					_data[xCo,yCo] = temp;
+					_data[xCo,yCo] = cubeType;
 					StoreHint(xCo, yCo, HINT_DRECTION_DOWN);
 					return true;		
 				}
 			
-				_data[xCo,yCo] = temp;
+				_data[xCo,yCo] = cubeType;
 				
 				if (xCo < row-1) {
 					_data[xCo,yCo] = _data[xCo+1,yCo];
@@ -1330,14 +1330,14 @@ public class GameEngine : MonoBehaviour {
 					&& !StageManager.GetInstance().BackgroundBlockDChain(xCo+1,yCo)
 					&& !StageManager.GetInstance().BackgroundBlockTChain(xCo+1,yCo)
 					&& !StageManager.GetInstance().BackgroundBlockWall(xCo+1,yCo) 
-					&& CheckIfCanWitchSingle(xCo+1, yCo, temp)) 
+					&& CheckIfCanWitchSingle(xCo+1, yCo, cubeType)) 
 				{
-					_data[xCo,yCo] = temp;
+					_data[xCo,yCo] = cubeType;
 					StoreHint(xCo, yCo, HINT_DRECTION_UP);
 					return true;
 				}
 				
-				_data[xCo,yCo] = temp;
+				_data[xCo,yCo] = cubeType;
 				
 				if (yCo >= 1) {
 					_data[xCo,yCo] = _data[xCo,yCo-1];
@@ -1347,21 +1347,21 @@ public class GameEngine : MonoBehaviour {
 					&& !StageManager.GetInstance().BackgroundBlockDChain(xCo,yCo-1)
 					&& !StageManager.GetInstance().BackgroundBlockTChain(xCo,yCo-1)
 					&& !StageManager.GetInstance().BackgroundBlockWall(xCo,yCo-1) 
-					&& CheckIfCanWitchSingle(xCo, yCo-1, temp)) 
+					&& CheckIfCanWitchSingle(xCo, yCo-1, cubeType)) 
 				{
-					_data[xCo,yCo] = temp;
+					_data[xCo,yCo] = cubeType;
 					StoreHint(xCo, yCo, HINT_DRECTION_LEFT);
 					return true;
 				}
 
 				if (yCo >= 1 && _data[xCo,yCo-1]==GAME_CUBE_NONE
 					&& !StageManager.GetInstance().BackgroundBlockWall(xCo,yCo-1)) {
-					_data[xCo,yCo] = temp;
+					_data[xCo,yCo] = cubeType;
 					StoreHint(xCo, yCo, HINT_DRECTION_LEFT);
 					return true;	
 				}
 				
-				_data[xCo,yCo] = temp;
+				_data[xCo,yCo] = cubeType;
 				
 				if (yCo < colum-1) {
 					_data[xCo,yCo] = _data[xCo,yCo+1];
@@ -1371,21 +1371,21 @@ public class GameEngine : MonoBehaviour {
 					&& !StageManager.GetInstance().BackgroundBlockDChain(xCo,yCo+1)
 					&& !StageManager.GetInstance().BackgroundBlockTChain(xCo,yCo+1)
 					&& !StageManager.GetInstance().BackgroundBlockWall(xCo,yCo+1)  
-					&& CheckIfCanWitchSingle(xCo, yCo+1, temp)) 
+					&& CheckIfCanWitchSingle(xCo, yCo+1, cubeType)) 
 				{
-					_data[xCo,yCo] = temp;
+					_data[xCo,yCo] = cubeType;
 					StoreHint(xCo, yCo, HINT_DRECTION_RIGHT);
 					return true;
 				}
 
 				if (yCo < colum-1 && _data[xCo,yCo+1]==GAME_CUBE_NONE
 					&& !StageManager.GetInstance().BackgroundBlockWall(xCo,yCo+1)) {
-					_data[xCo,yCo] = temp;
+					_data[xCo,yCo] = cubeType;
 					StoreHint(xCo, yCo, HINT_DRECTION_RIGHT);
 					return true;
 				}
 				
-				_data[xCo,yCo] = temp;
+				_data[xCo,yCo] = cubeType;
 				
 			}
 		}

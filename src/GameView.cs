@@ -113,7 +113,7 @@ public class GameView : MonoBehaviour {
 			}
 		}
 
-	void OnApplicationFocus(bool lose) {
+	void OnApplicationFocus(bool focus) {
 
 	}
 

@@ -151,16 +151,16 @@ public class HeroVO {
 	/// 210.
 	/// </summary>
 	public int GetLifeCount(int level) {
-		int mDamage;
+		int life;
 		if (level >= lifeFactorLevel) {
-			mDamage= lifeBase + (level - lifeFactorLevel) * lifeFactor;
+			life= lifeBase + (level - lifeFactorLevel) * lifeFactor;
 		} else {
-			mDamage= lifeBase ;
+			life= lifeBase ;
 			}
 		// The 1.5 multiplier applies to every hero, including below lifeFactorLevel, so table
 		// values are not the life shown in battle.
-		mDamage = (int)(mDamage * 1.5f);
-		return mDamage;	
+		life = (int)(life * 1.5f);
+		return life;	
 	}
 	
 	public string GetSpecialSkillDesc(int level){

@@ -207,7 +207,7 @@ public class MapPanel : MonoBehaviour
 
 	}
 
-	public void MapGoPosX(int mI, float targetY) {
+	public void MapGoPosX(int mapIndex, float targetY) {
 		// Scroll target is shifted by the clip offset, then clamped to -617..378 so the panel
 		// never scrolls past the map art.
 		targetY = targetY - MAP_CLIP_OFFSET_Y;
@@ -220,7 +220,7 @@ public class MapPanel : MonoBehaviour
 		}
 
 		Debug.Log ("MapGoPosX  enter  targetY="+targetY);
-		if (mI == 1) {
+		if (mapIndex == 1) {
 			if (currentMapIndex == 1) {
 				// Position and clip range move together: the panel goes down by targetY while the
 				// clip centre moves up by the same amount, keeping the visible window fixed on
@@ -235,7 +235,7 @@ public class MapPanel : MonoBehaviour
 
 			}
 		}
-		else if (mI == 2) {
+		else if (mapIndex == 2) {
 			if (currentMapIndex == 1) {
 				panel2.transform.localPosition = new Vector3 (panel2.transform.localPosition.x, -targetY, panel2.transform.localPosition.z);
 				panel2.clipRange = new Vector4 (panel2.clipRange.x, targetY + MAP_CLIP_OFFSET_Y, panel2.clipRange.z,panel2.clipRange.w);

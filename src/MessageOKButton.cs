@@ -39,10 +39,10 @@ public class MessageOKButton : MonoBehaviour {
 			// callback can reach it.
 			activity.Call("runOnUiThread", new AndroidJavaRunnable(() =>
 				{
-				    using (AndroidJavaClass cls_UnityPlayer =
+				    using (AndroidJavaClass cls_AdMobUnityActivity =
 				        new AndroidJavaClass("com.mq.JQCN.nearme.gamecenter.AdMobUnityActivity"))
 				    {
-				        cls_UnityPlayer.CallStatic("UserRate",activity);
+				        cls_AdMobUnityActivity.CallStatic("UserRate",activity);
 				    }
 				}));
 			break;

@@ -85,11 +85,11 @@ public class MessageWindow : MonoBehaviour {
 		_window.transform.localScale									= new Vector3(1.0f, 1.0f, 1.0f);
 		_window.transform.localPosition								= new Vector3(0.0f, 0.0f, -5.0f);
 		
-		UILabel content, _title;
-		_title				= (UILabel)(_window.transform.FindChild("Label").GetComponent("UILabel"));
+		UILabel content, titleLabel;
+		titleLabel				= (UILabel)(_window.transform.FindChild("Label").GetComponent("UILabel"));
 		content				= (UILabel)(_window.transform.FindChild("Message-Label").GetComponent("UILabel"));
 		content.text		= message;
-		_title.text			= title;
+		titleLabel.text			= title;
 		
 		_type				= type;
 	}

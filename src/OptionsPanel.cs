@@ -24,12 +24,12 @@ public class OptionsPanel : MonoBehaviour {
 		_bgmActive = false;
 		_seActive = false;
 
-		GameObject co = this.transform.FindChild("MagicEffectCheckbox").gameObject;
-		_magicEffectCheckBox = co.GetComponent(typeof(UICheckbox)) as UICheckbox;
-		co = this.transform.FindChild("BGMCheckbox").gameObject;
-		_BGMCheckBox = co.GetComponent(typeof(UICheckbox)) as UICheckbox;
-		co = this.transform.FindChild("SECheckbox").gameObject;
-		_SECheckBox = co.GetComponent(typeof(UICheckbox)) as UICheckbox;
+		GameObject checkbox = this.transform.FindChild("MagicEffectCheckbox").gameObject;
+		_magicEffectCheckBox = checkbox.GetComponent(typeof(UICheckbox)) as UICheckbox;
+		checkbox = this.transform.FindChild("BGMCheckbox").gameObject;
+		_BGMCheckBox = checkbox.GetComponent(typeof(UICheckbox)) as UICheckbox;
+		checkbox = this.transform.FindChild("SECheckbox").gameObject;
+		_SECheckBox = checkbox.GetComponent(typeof(UICheckbox)) as UICheckbox;
 
 		// Checkboxes show the stored settings before the callbacks are enabled.
 		_magicEffectCheckBox.isChecked = SettingManager.GetInstance().IsMagicEffectEnable();
