@@ -778,7 +778,7 @@ public class GameEngine : MonoBehaviour {
 		}
 		
 		if (result) {
-			_moveCubeY = _moveCubeY = -1;
+			_moveCubeX = _moveCubeY = -1;
 		}
 		
 		return result;
@@ -1147,7 +1147,7 @@ public class GameEngine : MonoBehaviour {
 			
 			_data[xCo, yCo] = GAME_CUBE_NONE;
 			FallNLevel(xCo, yCo, N);
-			_moveCubeY = _moveCubeY = -1;
+			_moveCubeX = _moveCubeY = -1;
 			return;
 		}
 		else {		
